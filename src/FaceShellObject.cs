@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class FaceShellObject : MonoBehaviour
+{
+
+    void Start()
+    {
+        
+    }
+    
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Makes exactly one level active and saves that choice to the player profile.
+/// </summary>
+public class LevelStoreController : ShellController
+{
+    public SaveController _SaveController;
+
+    public PlayerProfile _PlayerController;
+
+    public List<LevelStoreItemView> ItemViewList;
+    // Use this for initialization
+    void Start ()
+    {
+        // The profile must be loaded before child views start, because each item view reads
+        // _PlayerController in ManualStart.
+        _PlayerController = _SaveController.Load<PlayerProfile>(ProfileType.PlayerProfile);
+        this.ControllerChildDependenciesOnReady();
+    }
+    public void ActivateLevelButtonClick(int levelId)
+    {
+        PlayerLevelProfileController lc = _PlayerController.LevelProfileController;
+        PlayerLevelProfile profile = lc.GetLevelProfile(levelId);
+
+        // Reselecting the level that is already active does nothing and does not write a save.
+        if (profile.IsActive)
+        {
+            return;
+        }
+
+        // Clearing every level first keeps at most one level active at a time.
+        for (int index = 0; index < lc.LevelList.Count; index++)
+        {
+            lc.LevelList[index].IsActive = false;
+        }
+
+        profile.IsActive = true;
+
+        // Every label is refreshed, because the level that was active before also has to change to
+        // "Inactive".
+        for(int index = 0; index < ItemViewList.Count; index++)
+        {
+            ItemViewList[index].SetToSetActiveTextLabel();
+        }
+
+        profile.IsActive = true;
+        _PlayerController.SaveProfile(_SaveController);
+    }
+
+    public void OnExitStore()
+    {
+        this.broadcastEventToChannel<OnChangeSceneRequest<ShellGameObject>, SceneController>(new OnChangeSceneRequest<ShellGameObject>(this, "Main Menu"));
+    }
+}

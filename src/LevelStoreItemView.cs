@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One row in the level store, showing whether its level is the active one.
+/// </summary>
+public class LevelStoreItemView : ShellGameObject
+{
+    public LevelStoreController StoreController;
+    public int LevelId;
+    public Text ButtonLabel;
+    public Button UnlockButton;
+
+    public override void ManualStart()
+    {
+        PlayerLevelProfileController plpc = StoreController._PlayerController.LevelProfileController;
+
+        PlayerLevelProfile profile = plpc.GetLevelProfile(LevelId);
+
+
+        // A level's button can be pressed only while that level is already active, except for the
+        // rule below.
+        UnlockButton.interactable = profile.IsActive;
+
+        // Level 1 is unlocked once level 0 has a high score of at least 100, for example a score
+        // of 100 or above.
+        if(LevelId == 1)
+        {
+            if(plpc.GetLevelProfile(0).GetHighScore() >= 100)
+            {
+                UnlockButton.interactable = true;
+            }
+        }
+
+        SetToSetActiveTextLabel();
+    }
+
+    public void SetToSetActiveTextLabel()
+    {
+        PlayerLevelProfileController lc = StoreController._PlayerController.LevelProfileController;
+        PlayerLevelProfile profile = lc.GetLevelProfile(LevelId);
+
+        if (profile.IsActive)
+        {
+            ButtonLabel.text = "Active";
+        }
+        else
+        {
+            ButtonLabel.text = "Inactive";
+        }
+    }
+
+    public void OnActivateLevelButtonClick()
+    {
+        StoreController.ActivateLevelButtonClick(LevelId);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/**
+* A modal controller for research purchase 
+*/
+public class ResearchModal : Modal
+{
+}

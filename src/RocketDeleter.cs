@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class RocketDeleter : ShellGameObject
+{
+
+    /// <summary>
+    /// Any rocket that enters this trigger is removed; other colliders are ignored.
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        Rocket rr = other.gameObject.GetComponent<Rocket>();
+
+        if (rr)
+        {
+            rr.forceDestroyRocket();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the virtual joystick reference for other objects.
+/// </summary>
+public class ShellVirtualControllerController : ShellGameObject
+{
+    public ShellVirtualJoystick Joystick;
+}
