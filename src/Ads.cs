@@ -3,12 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
 
-public enum AdType
-{
-    Video,
-    RewardVideo
-}
-
 public class Ads : ShellGameObject
 {
 

@@ -47,7 +47,7 @@ public class Anvil : ShellGameObject
 
     void anvilTimeout() {
         DropperObjectPooler.AddObjectToPool(gameObject);
-        sendMessageToParent(new OnAnvilDespawnEvent<Anvil>(this));
+        sendMessageToParent<OnAnvilDespawnEvent<Anvil>, EventFilter>(new OnAnvilDespawnEvent<Anvil>(this));
     }
 
     protected override void listenToParentEvent<T>(T evt) {
@@ -61,7 +61,7 @@ public class Anvil : ShellGameObject
         var targetPl = other.GetComponent<ShellPlayer>();
         // Only a falling anvil ends the game; a landed one is safe to touch.
         if (targetPl && !HasHitTheGround) {
-            sendMessageToParent(new OnGameOverEvent<Anvil>(this));
+            sendMessageToParent<OnGameOverEvent<Anvil>, EventFilter>(new OnGameOverEvent<Anvil>(this));
             return;
         } else if (other.CompareTag("Tower") || other.CompareTag("Anvil")) {
             if (!HasHitTheGround) {

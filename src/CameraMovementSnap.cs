@@ -55,7 +55,7 @@ public class CameraMovementSnapper : MonoBehaviour
             tempPos += Speed * Time.deltaTime * fw;
 
             // Progress is measured from the start point, so the loop ends on the first step that
-            // would overshoot; the final frame then snaps to the target.
+            // reaches the target or would overshoot it; the final frame then snaps to the target.
             distCovered = Vector3.Distance(tempPos, originPos);
             if (distCovered > dist)
             {
@@ -68,7 +68,7 @@ public class CameraMovementSnapper : MonoBehaviour
             }
 
             yield return new WaitForEndOfFrame();
-        } while (distCovered <= dist);
+        } while (distCovered < dist);
         isMoving = false;
         // isMoving clears before the snap and a one-frame wait, so a new MoveTo can begin before
         // the arrive event fires.

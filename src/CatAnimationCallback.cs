@@ -9,6 +9,6 @@ public class CatAnimationCallback : ShellGameObject
     public void OnWalkDoneAnim()
     {
         if(CatWalkSoundPlayer!=null && _ShellCharacterController.IsOnGround())
-            CatWalkSoundPlayer.Play(loop: true);
+            CatWalkSoundPlayer.Play(true);
     }
 }

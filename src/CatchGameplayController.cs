@@ -183,12 +183,12 @@ public class CatchGameplayController : GameplayController
             {
                 Player.EnablePlayer();
                 PauseButton.gameObject.SetActive(true);
-                Player.PlaceToSpawnPoint( restoreInput: true);
+                Player.PlaceToSpawnPoint(true);
             }
 
             else if(reason == GameOverReason.FallDamage)
             {
-                Player.PlaceToSpawnPoint( restoreInput: true);
+                Player.PlaceToSpawnPoint(true);
             }
             
         }

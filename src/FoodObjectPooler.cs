@@ -40,9 +40,7 @@ public class FoodObjectPooler : ObjectPooler
 
     public override GameObject RequestObject(bool setActive = true)
     {
-        // This checks the base queue, but objects are added to IdleObjectList by this class's
-        // override, so the refill depends on how the base queue is filled.
-        if (IdleObjectListQueue.Count == 0)
+        if (IdleObjectList.Count == 0)
         {
             PreInstansiate(InitCount);
         }

@@ -17,7 +17,7 @@ public class LevelStoreController : ShellController
         // The profile must be loaded before child views start, because each item view reads
         // _PlayerController in ManualStart.
         _PlayerController = _SaveController.Load<PlayerProfile>(ProfileType.PlayerProfile);
-        this.ControllerChildDependenciesOnReady();
+        ControllerChildDependenciesOnReady.Invoke();
     }
     public void ActivateLevelButtonClick(int levelId)
     {

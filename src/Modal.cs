@@ -2,11 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum ModalVisibilityAtStart {
-    Visible,
-    Hidden,
-}
-
 /// <summary>
 /// Base for dialogs that show and hide a list of content objects, set the time scale while open and
 /// can stack child modals created from prefabs.
@@ -102,12 +97,12 @@ public class Modal : ShellGameObject {
     /// event still sees the old state.
     /// </summary>
     protected void sendOnModalActivateEvent() {
-        sendMessageToParent(new OnModalActivateEvent<Modal>(this));
+        sendMessageToParent<OnModalActivateEvent<Modal>, EventFilter>(new OnModalActivateEvent<Modal>(this));
         isModalActive = true;
     }
 
     protected void sendOnModalDeactivateEvent() {
-        sendMessageToParent(new OnModalDeactivateEvent<Modal>(this));
+        sendMessageToParent<OnModalDeactivateEvent<Modal>, EventFilter>(new OnModalDeactivateEvent<Modal>(this));
         isModalActive = false;
     }
 

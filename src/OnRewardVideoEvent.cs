@@ -29,6 +29,11 @@ public class EventArgument <F>
     public F Filter;
 }
 
+/// <summary>
+/// Base of the filters that sendMessageToParent and sendMessageToChildren accept.
+/// </summary>
+public class EventFilter { }
+
 public class EventComponentTypeFilter : EventFilter
 {
     public System.Type ObjectType;

@@ -15,9 +15,8 @@ public class RocketLauncher : ShellGameObject
     public int Level;
     public void LaunchRocket()
     {
-        // forceReturn asks the pool for a rocket even when it is exhausted, so each call yields
-        // one.
-        GameObject go = _RocketObjectPooler.RequestObject(forceReturn: true);
+        // The pool refills itself when empty, so each call yields a rocket.
+        GameObject go = _RocketObjectPooler.RequestObject(true);
         Rocket rr = go.GetComponent<Rocket>();
 
         rr.gameObject.transform.forward = transform.forward;

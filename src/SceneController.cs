@@ -44,7 +44,7 @@ public class SceneController : ShellGameObject {
 
         //inform loaded done
         yield return new WaitForEndOfFrame();
-        sendMessageToParent(new OnSceneChangeLoadedDone<SceneController>(this, sceneName));
+        sendMessageToParent<OnSceneChangeLoadedDone<SceneController>, EventFilter>(new OnSceneChangeLoadedDone<SceneController>(this, sceneName));
         IsChangingScene = false;
     }
 

@@ -81,7 +81,7 @@ public class ShellCharacterController : ShellGameObject
                 moveDirection.y = JumpSpeed;
 
                 PlayerAnimator.SetBool("isJump", true);
-                CatJumpSoundEffects.Play(loop: true);
+                CatJumpSoundEffects.Play(true);
                 
             }
         }

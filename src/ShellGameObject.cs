@@ -252,7 +252,7 @@ public class ShellGameObject : MonoBehaviour
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <param name="customEvent"></param>
-    protected void sendMessageToParent<T, E>(T customEvent, EventArgument<E> filter, bool isRecursive = false)
+    protected void sendMessageToParent<T, E>(T customEvent, EventArgument<E> filter = null, bool isRecursive = false)
     {
         if (this.checkEventArgument<E>(this, filter))
             ParentController._catchMessageFromChild(customEvent, filter, isRecursive);
@@ -281,7 +281,7 @@ public class ShellGameObject : MonoBehaviour
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <param name="customEvent"></param>
-    protected void sendMessageToChildren<T, E>(T customEvent, EventArgument<E> filter, bool isRecursive = false)
+    protected void sendMessageToChildren<T, E>(T customEvent, EventArgument<E> filter = null, bool isRecursive = false)
     {
         // Count is read once, so children registered during delivery miss this message.
         var max = childList.Count;

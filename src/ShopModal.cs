@@ -1,12 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum OnGoingBuyStatus {
-    None,
-    BuyPlayPoints,
-    OnBuyResearchPoints
-}
-
 /// <summary>
 /// Shop that starts a rewarded ad and grants points once the ad reports it finished.
 /// </summary>

@@ -18,7 +18,11 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool isKinematic;
+        [SerializeField] bool kinematic;
+
+        /// <summary>A kinematic body is moved only by its transform and keeps no velocity.</summary>
+        public bool isKinematic { get { return kinematic; } set { kinematic = value; if (value) velocity = Vector3.zero; } }
+
         public bool useGravity = true;
         public float mass = 1;
         public RigidbodyConstraints constraints;
