@@ -172,6 +172,7 @@ public class CatchGameplayController : GameplayController
                 // Reviving after the misses ran out resets the allowance to 2, not to
                 // AllowedFoodMiss.
                 SetFoodMissLeft(2);
+                SetFoodMissLeftUI(2, "X");
             }
 
             isPlayerAlreadyGameover = false;

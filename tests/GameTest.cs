@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,6 +37,44 @@ public abstract class GameTest : IDisposable
     protected static T One<T>() { return All<T>().First(); }
 
     protected static GameObject Named(string name) { return Engine.Objects().First(o => o.name == name && o.activeInHierarchy); }
+
+    /// <summary>Types each line into the host.</summary>
+    protected static void Do(params string[] commands)
+    {
+        foreach (var c in commands)
+            Program.Command(c);
+    }
+
+    /// <summary>Starts the game as the host does: the first scene, then a frame.</summary>
+    protected static void Start()
+    {
+        Engine.LoadFirstScene("Main Menu");
+        Do("wait 0.1");
+    }
+
+    protected static string Scene { get { return SceneManager.GetActiveScene().name; } }
+
+    protected static bool Shown(string name) { return Engine.Objects().Any(o => o.name == name && o.activeInHierarchy); }
+
+    protected static string Text(string name) { return Named(name).GetComponent<Text>().text; }
+
+    protected static bool Interactable(string name) { return Named(name).GetComponent<Button>().interactable; }
+
+    protected static PlayerProfile Profile() { return One<SaveController>().Load<PlayerProfile>(ProfileType.PlayerProfile); }
+
+    /// <summary>Changes the saved profile, as earlier play would have; the next scene loads it.</summary>
+    protected static void Edit(Action<PlayerProfile> change)
+    {
+        var pf = Profile();
+        change(pf);
+        pf.SaveProfile(One<SaveController>());
+    }
+
+    protected static void AssertShown(bool shown, params string[] names)
+    {
+        foreach (var n in names)
+            Assert.True(shown == Shown(n), n + (shown ? " hidden" : " shown"));
+    }
 
     protected void NoExceptions() { Assert.DoesNotContain(Logs, l => l.StartsWith("[Exception]")); }
 

@@ -10,42 +10,6 @@ using Xunit;
 /// </summary>
 public class MenuSceneTests : GameTest
 {
-    static void Do(params string[] commands)
-    {
-        foreach (var c in commands)
-            Program.Command(c);
-    }
-
-    static void Start()
-    {
-        Engine.LoadFirstScene("Main Menu");
-        Do("wait 0.1");
-    }
-
-    static string Scene { get { return SceneManager.GetActiveScene().name; } }
-
-    static bool Shown(string name) { return Engine.Objects().Any(o => o.name == name && o.activeInHierarchy); }
-
-    static string Text(string name) { return Named(name).GetComponent<Text>().text; }
-
-    static bool Interactable(string name) { return Named(name).GetComponent<Button>().interactable; }
-
-    static PlayerProfile Profile() { return One<SaveController>().Load<PlayerProfile>(ProfileType.PlayerProfile); }
-
-    /// <summary>Changes the saved profile, as earlier play would have; the next scene loads it.</summary>
-    static void Edit(Action<PlayerProfile> change)
-    {
-        var pf = Profile();
-        change(pf);
-        pf.SaveProfile(One<SaveController>());
-    }
-
-    static void AssertShown(bool shown, params string[] names)
-    {
-        foreach (var n in names)
-            Assert.True(shown == Shown(n), n + (shown ? " hidden" : " shown"));
-    }
-
     [Fact]
     public void CarouselMovesBetweenModesAndEachMenuButtonReachesItsScene()
     {
