@@ -52,12 +52,12 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects() { return objects.Where(o => !o.destroyed); }
 
-        public static float FrameStep { get { return Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 30f; } }
+        static float frameStep { get { return Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 30f; } }
 
         /// <summary>Runs frames for that many seconds of unscaled time.</summary>
         public static void Run(float seconds)
         {
-            int frames = Math.Max(1, (int)Math.Ceiling(seconds / FrameStep - 1e-4));
+            int frames = Math.Max(1, (int)Math.Ceiling(seconds / frameStep - 1e-4));
             for (int i = 0; i < frames; i++) Step();
         }
 
@@ -65,8 +65,7 @@ namespace UnityEngine
         {
             inFrame = true;
             Input.NewFrame();
-            Time.unscaledDeltaTime = FrameStep;
-            Time.deltaTime = FrameStep * Time.timeScale;
+            Time.deltaTime = frameStep * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.frameCount++;
             Physics.Simulate(Time.deltaTime);
@@ -373,7 +372,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1;
@@ -416,9 +414,7 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return ints.TryGetValue(key, out var v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { ints[key] = value; }
-        public static bool HasKey(string key) { return ints.ContainsKey(key); }
         public static void DeleteAll() { ints.Clear(); }
-        public static void Save() { }
     }
 
     public static class Debug

@@ -16,7 +16,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -77,8 +76,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 
         public static int touchCount { get { return touches.Length; } }
 

@@ -61,7 +61,6 @@ namespace UnityEngine
         float stateLength;
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = stateLength }; }
 
         /// <summary>Host side: the length the current state reports, as its clip would.</summary>

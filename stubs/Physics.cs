@@ -24,7 +24,6 @@ namespace UnityEngine
         public bool isKinematic { get { return kinematic; } set { kinematic = value; if (value) velocity = Vector3.zero; } }
 
         public bool useGravity = true;
-        public float mass = 1;
         public RigidbodyConstraints constraints;
     }
 
@@ -105,7 +104,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit

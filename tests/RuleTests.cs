@@ -27,8 +27,10 @@ public class RuleTests : GameTest
     {
         var root = Engine.Objects().FirstOrDefault(o => o.name == "Prefabs") ?? new GameObject("Prefabs");
         root.SetActive(false);
-        var go = new GameObject(name, types);
+        var go = new GameObject(name);
         go.transform.SetParent(root.transform);
+        foreach (var t in types)
+            go.AddComponent(t);
         return go;
     }
 
