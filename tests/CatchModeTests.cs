@@ -10,8 +10,6 @@ using Xunit;
 public class CatchModeTests : GameTest
 {
     const string Indicator = "Throw Indicator(Clone)";
-    /// <summary>The cat's speed along each axis, 6 times the camera forward's 1/sqrt(3).</summary>
-    const float Speed = 3.464f;
 
     static void Play(Action<PlayerProfile> change = null)
     {
@@ -22,22 +20,13 @@ public class CatchModeTests : GameTest
         Assert.Equal("Gameplay Cat Pong", Scene);
     }
 
-    static void Go(float x, float z)
-    {
-        var d = new Vector3(x, 0, z) - Named("Player").transform.position;
-        float t = Mathf.Max(Mathf.Abs(d.x), Mathf.Abs(d.z)) / Speed;
-        if (t > 0.05f)
-            Do(FormattableString.Invariant($"stick {d.x / Speed / t} {d.z / Speed / t}"),
-                FormattableString.Invariant($"wait {t - 1 / 30f}"), "stick 0 0");
-    }
-
     /// <summary>Waits for the next throw, puts the bowl under its landing point or in the middle, and lets it land.</summary>
     static void Throw(bool catchIt)
     {
         for (int i = 0; i < 40 && !Shown(Indicator); i++)
             Do("wait 0.1");
         var p = Named(Indicator).transform.position;
-        Go(catchIt ? p.x : 0, catchIt ? p.z : 0);
+        WalkTo(catchIt ? p.x : 0, catchIt ? p.z : 0);
         for (int i = 0; i < 30 && Shown(Indicator); i++)
             Do("wait 0.1");
         Do("wait 0.3");

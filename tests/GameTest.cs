@@ -70,6 +70,19 @@ public abstract class GameTest : IDisposable
         pf.SaveProfile(One<SaveController>());
     }
 
+    /// <summary>
+    /// Holds the stick towards (x, z) for as long as the cat needs, at 3.464 units/s along each axis (6 times
+    /// the camera forward's 1/sqrt(3)), then lets go.
+    /// </summary>
+    protected static void WalkTo(float x, float z)
+    {
+        var d = new Vector3(x, 0, z) - Named("Player").transform.position;
+        float t = Math.Max(Math.Abs(d.x), Math.Abs(d.z)) / 3.464f;
+        if (t > 0.05f)
+            Do(FormattableString.Invariant($"stick {d.x / 3.464f / t} {d.z / 3.464f / t}"),
+                FormattableString.Invariant($"wait {t - 1 / 30f}"), "stick 0 0");
+    }
+
     protected static void AssertShown(bool shown, params string[] names)
     {
         foreach (var n in names)

@@ -15,13 +15,6 @@ public class PowerUpTests : GameTest
 
     static GameObject Inactive(string name) { return Engine.Objects().First(o => o.name == name); }
 
-    /// <summary>Holds the stick towards (x, z) for as long as the cat needs at 3.46 units/s, then lets go.</summary>
-    static void WalkTo(float x, float z)
-    {
-        float dx = x - Cat.x, dz = z - Cat.z, t = Math.Max(Math.Abs(dx), Math.Abs(dz)) / 3.46f;
-        Do(FormattableString.Invariant($"stick {dx / t / 3.46f} {dz / t / 3.46f}"), FormattableString.Invariant($"wait {t}"), "stick 0 0");
-    }
-
     /// <summary>Runs frames until the condition holds, for at most about the given seconds.</summary>
     static void Until(Func<bool> done, float seconds = 4)
     {

@@ -30,14 +30,6 @@ public class RoundTests : GameTest
         Assert.Equal(level == 1 ? "Gameplay 2" : "Gameplay", Scene);
     }
 
-    /// <summary>Holds the stick towards (x, z) for as long as the cat takes to get there at 3.46 units/s an axis.</summary>
-    static void WalkTo(float x, float z)
-    {
-        var p = Cat.position;
-        float dx = x - p.x, dz = z - p.z, m = Math.Max(Math.Abs(dx), Math.Abs(dz));
-        Do(FormattableString.Invariant($"stick {dx / m} {dz / m}"), Wait(m / 3.46f - 1 / 30f), "stick 0 0");
-    }
-
     static string Wait(float seconds) { return FormattableString.Invariant($"wait {seconds}"); }
 
     [Fact]
