@@ -78,23 +78,8 @@ namespace UnityEngine
         public void Move(Vector3 motion)
         {
             if (!live) return;
-            isGrounded = false;
-            var (min, max) = box();
-            var moved = Vector3.zero;
-            foreach (int a in new[] { 1, 0, 2 })
-            {
-                float d = motion[a];
-                if (d == 0) continue;
-                foreach (var s in Physics.solids(this))
-                {
-                    var (smin, smax) = s.box();
-                    var offset = moved; offset[a] += d;
-                    if (!Physics.overlap(min + offset, max + offset, smin, smax, -1e-4f)) continue;
-                    d = d > 0 ? Math.Max(0, Math.Min(d, smin[a] - max[a] - moved[a])) : Math.Min(0, Math.Max(d, smax[a] - min[a] - moved[a]));
-                    if (a == 1 && motion.y < 0) isGrounded = true;
-                }
-                moved[a] += d;
-            }
+            var moved = Physics.sweep(new List<Collider> { this }, motion, out int blocked);
+            isGrounded = (blocked & 2) != 0 && motion.y < 0;
             transform.position += moved;
         }
     }
@@ -145,7 +130,7 @@ namespace UnityEngine
         static bool layersMeet(Collider a, Collider b) { return !ignored[a.gameObject.layer, b.gameObject.layer]; }
 
         /// <summary>Solid colliders without a Rigidbody that block the given collider.</summary>
-        internal static IEnumerable<Collider> solids(Collider mover)
+        static IEnumerable<Collider> solids(Collider mover)
         {
             return live().Where(c => c != mover && !c.isTrigger && !(c is CharacterController) && c.attachedRigidbody == null && layersMeet(c, mover));
         }
@@ -181,6 +166,32 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Moves the colliders' boxes by motion axis by axis (y, x, z), each axis stopped where a box would
+        /// enter one of its solids; blocked gets a bit for each axis that was stopped.
+        /// </summary>
+        internal static Vector3 sweep(List<Collider> movers, Vector3 motion, out int blocked)
+        {
+            var boxes = movers.Select(m => (box: m.box(), solids: solids(m).Select(c => c.box()).ToList())).ToList();
+            var moved = Vector3.zero;
+            blocked = 0;
+            foreach (int a in new[] { 1, 0, 2 })
+            {
+                float d = motion[a];
+                if (d == 0) continue;
+                foreach (var ((min, max), solidBoxes) in boxes)
+                    foreach (var (smin, smax) in solidBoxes)
+                    {
+                        var offset = moved; offset[a] += d;
+                        if (!overlap(min + offset, max + offset, smin, smax, -1e-4f)) continue;
+                        d = d > 0 ? Math.Max(0, Math.Min(d, smin[a] - max[a] - moved[a])) : Math.Min(0, Math.Max(d, smax[a] - min[a] - moved[a]));
+                        blocked |= 1 << a;
+                    }
+                moved[a] += d;
+            }
+            return moved;
+        }
+
         static void send(Collider to, string message, object arg)
         {
             foreach (var mb in to.gameObject.GetComponents<MonoBehaviour>()) Engine.call(mb, message, arg);
@@ -195,25 +206,9 @@ namespace UnityEngine
             if ((c & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
             if ((c & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
             var own = bodyColliders(rb.gameObject).Where(col => !col.isTrigger && col.live).ToList();
-            var moved = Vector3.zero;
-            foreach (int a in new[] { 1, 0, 2 })
-            {
-                float d = v[a] * dt;
-                if (d == 0) continue;
-                foreach (var col in own)
-                {
-                    var (min, max) = col.box();
-                    foreach (var s in solids(col))
-                    {
-                        var (smin, smax) = s.box();
-                        var offset = moved; offset[a] += d;
-                        if (!overlap(min + offset, max + offset, smin, smax, -1e-4f)) continue;
-                        d = d > 0 ? Math.Max(0, Math.Min(d, smin[a] - max[a] - moved[a])) : Math.Min(0, Math.Max(d, smax[a] - min[a] - moved[a]));
-                        v[a] = 0;
-                    }
-                }
-                moved[a] += d;
-            }
+            var moved = sweep(own, v * dt, out int blocked);
+            for (int a = 0; a < 3; a++)
+                if ((blocked & 1 << a) != 0) v[a] = 0;
             rb.velocity = v;
             rb.transform.position += moved;
         }
