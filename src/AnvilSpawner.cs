@@ -59,7 +59,7 @@ public class AnvilSpawner : ShellGameObject
                 TargetSign targetSign = TargetSignObjectPooler.RequestObject(true).GetComponent<TargetSign>();
                 Vector3 v = hit.point;
                 v.y += 0.1f;
-                targetSign.gameObject.transform.position = hit.point;
+                targetSign.gameObject.transform.position = v;
             }    
         }
     }

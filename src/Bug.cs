@@ -45,8 +45,8 @@ public class Bug : ShellGameObject
 
         // Health is clamped to the range 0 to BaseHealth, so overkill damage cannot go negative.
         Health = Mathf.Clamp(Health, 0, BaseHealth);
-        // When autoDestroy is set the object is destroyed, and the block below still runs on the
-        // same dead bug.
+        // When autoDestroy is set the object is destroyed instead of pooled; the death event is
+        // still sent.
         if (isDead() && autoDestroy)
         {
             GameObject.Destroy(this.gameObject);
@@ -56,7 +56,8 @@ public class Bug : ShellGameObject
         {
             // The bug is pooled before the death event is sent, so listeners get a bug that is
             // already inactive.
-            _BugObjectPooler.AddObjectToPool(this.gameObject);
+            if (!autoDestroy)
+                _BugObjectPooler.AddObjectToPool(this.gameObject);
 
             sendMessageToParent<OnBugDiedEvent<Bug>, EventFilter>(new OnBugDiedEvent<Bug>(this));
         }
@@ -65,7 +66,7 @@ public class Bug : ShellGameObject
 
     protected override void listenToParentEvent<T>(T evt)
     {
-        if(evt is OnBugClearEvent<T>)
+        if(evt is OnBugClearEvent<GameplayController>)
         {
             _BugObjectPooler.AddObjectToPool(this.gameObject);
         }

@@ -193,10 +193,10 @@ public class CatchGameplayController : GameplayController
             }
             
         }
-        else if(exLifeData.GetQuantity() <= 0)
+        else
         {
-            // Without extra lives, a miss ends the game only when no misses remain; every other
-            // reason ends it at once.
+            // Without an extra life to use, a miss ends the game only when no misses remain; every
+            // other reason ends it at once.
             if(GetFoodMissLeft() <= 0 || reason != GameOverReason.FoodFell)
             {
                 _GameoverBridge._GameOverReason = reason;

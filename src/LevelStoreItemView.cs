@@ -18,9 +18,9 @@ public class LevelStoreItemView : ShellGameObject
         PlayerLevelProfile profile = plpc.GetLevelProfile(LevelId);
 
 
-        // A level's button can be pressed only while that level is already active, except for the
-        // rule below.
-        UnlockButton.interactable = profile.IsActive;
+        // Level 0 is always unlocked; another level's button can be pressed while that level is
+        // active or once the rule below unlocks it.
+        UnlockButton.interactable = profile.IsActive || LevelId == 0;
 
         // Level 1 is unlocked once level 0 has a high score of at least 100, for example a score
         // of 100 or above.

@@ -61,9 +61,9 @@ public class SaveController : ShellGameObject
         else
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(path, FileMode.Open);
-            T data = (T)bf.Deserialize(file);
-            file.Close();
+            T data;
+            using (FileStream file = File.Open(path, FileMode.Open))
+                data = (T)bf.Deserialize(file);
 
             if (fileDestID == ProfileType.PlayerProfile)
                 if (!IsPlayerProfileValid(data as PlayerProfile))

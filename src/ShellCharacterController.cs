@@ -55,15 +55,15 @@ public class ShellCharacterController : ShellGameObject
             {
                 if (IsRelativeToObject)
                 {
-                    Vector3 v = RelativeObject.transform.forward;
-                    moveDirection = new Vector3(swipeMov.x * v.x, 0, swipeMov.z * v.z);
+                    // The stick is turned by the object's heading, so up walks where the object faces.
+                    moveDirection = Quaternion.Euler(0, RelativeObject.transform.eulerAngles.y, 0) * swipeMov;
                 }
                 else
                 {
                     moveDirection = swipeMov;
                 }
 
-                transform.rotation = Quaternion.LookRotation(swipeMov);
+                transform.rotation = Quaternion.LookRotation(moveDirection);
 
                 PlayerAnimator.SetBool("isWalk", true);
             }
@@ -89,9 +89,8 @@ public class ShellCharacterController : ShellGameObject
         {
             if (Mathf.Abs(swipeMov.magnitude) >= InputSensitivityThreshold)
             {
+                swipeMov = Quaternion.Euler(0, RelativeObject.transform.eulerAngles.y, 0) * swipeMov * Speed;
                 transform.rotation = Quaternion.LookRotation(swipeMov);
-                Vector3 v = RelativeObject.transform.forward;
-                swipeMov = new Vector3(swipeMov.x * v.x, 0, swipeMov.z * v.z) * Speed;
             }
 
             swipeMov.y = fallingVectorMotion.y;

@@ -254,7 +254,8 @@ public class ShellGameObject : MonoBehaviour
     /// <param name="customEvent"></param>
     protected void sendMessageToParent<T, E>(T customEvent, EventArgument<E> filter = null, bool isRecursive = false)
     {
-        if (this.checkEventArgument<E>(this, filter))
+        // The topmost ancestor, or an object without a parent, has no one to send to.
+        if (ParentController != null && this.checkEventArgument<E>(this, filter))
             ParentController._catchMessageFromChild(customEvent, filter, isRecursive);
     }
 

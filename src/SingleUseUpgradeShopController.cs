@@ -92,13 +92,17 @@ public class SingleUseUpgradeShopController : ShellGameObject
     {
         if (evt is OnRewardVideoFinishedEvent<Ads>)
         {
-            // The profile is saved even when Buy returns false, and success is shown either way.
-            currentSingleUseUpgradeProcessed.Buy(UnlockUpgradeFlag.Ads, playerProfile, 1);
-            playerProfile.SaveProfile(_SaveController);
+            // Only a purchase that Buy accepts is saved and shown as a success.
+            bool bought = currentSingleUseUpgradeProcessed.Buy(UnlockUpgradeFlag.Ads, playerProfile, 1);
+            if (bought)
+                playerProfile.SaveProfile(_SaveController);
             currentSingeUseItemView.UpdateUI();
             currentSingleUseUpgradeProcessed = null;
             currentSingeUseItemView = null;
-            ShowSuccessDialogueModal();
+            if (bought)
+                ShowSuccessDialogueModal();
+            else
+                ShowFailDialogueModal();
         }
         else if (evt is OnRewardVideoSkippedEvent<Ads>)
         {

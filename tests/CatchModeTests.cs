@@ -88,4 +88,21 @@ public class CatchModeTests : GameTest
         Assert.Equal(0, Profile().UpgradeController.GetSingleUserUpgrade<ExtraLife>().GetQuantity());
         NoExceptions();
     }
+
+    [Fact]
+    public void AFallUsesOneExtraLifeARoundAndTheNextFallEndsIt()
+    {
+        Play(pf => pf.UpgradeController.GetSingleUserUpgrade<ExtraLife>().SetQuantity(2));
+        WalkTo(6, 0);
+        Do("wait 1.5");
+        Assert.Equal("Gameplay Cat Pong", Scene);
+        Assert.Equal(Color.black, ExtraLifeIcon());
+        Assert.Equal(0, Named("Player").transform.position.x, 1);
+        WalkTo(6, 0);
+        Do("wait 1.5");
+        Assert.Equal("Gameover", Scene);
+        Assert.Equal("You fell off the tower.", Text("Game Over Reason"));
+        Assert.Equal(1, Profile().UpgradeController.GetSingleUserUpgrade<ExtraLife>().GetQuantity());
+        NoExceptions();
+    }
 }

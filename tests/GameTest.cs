@@ -71,15 +71,18 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Holds the stick towards (x, z) for as long as the cat needs, at 3.464 units/s along each axis (6 times
-    /// the camera forward's 1/sqrt(3)), then lets go.
+    /// Holds the stick towards (x, z) for as long as the cat needs, at up to 6 units/s along the camera's
+    /// flat forward f and its right (f.z, 0, -f.x), then lets go.
     /// </summary>
     protected static void WalkTo(float x, float z)
     {
         var d = new Vector3(x, 0, z) - Named("Player").transform.position;
-        float t = Math.Max(Math.Abs(d.x), Math.Abs(d.z)) / 3.464f;
+        var c = Camera.main.transform.forward;
+        var f = new Vector3(c.x, 0, c.z).normalized;
+        float sx = d.x * f.z - d.z * f.x, sz = d.x * f.x + d.z * f.z;
+        float t = Math.Max(Math.Abs(sx), Math.Abs(sz)) / 6;
         if (t > 0.05f)
-            Do(FormattableString.Invariant($"stick {d.x / 3.464f / t} {d.z / 3.464f / t}"),
+            Do(FormattableString.Invariant($"stick {sx / 6 / t} {sz / 6 / t}"),
                 FormattableString.Invariant($"wait {t - 1 / 30f}"), "stick 0 0");
     }
 

@@ -67,6 +67,12 @@ public class MenuSceneTests : GameTest
         var levels = Profile().LevelProfileController;
         Assert.False(levels.GetLevelProfile(0).IsActive);
         Assert.True(levels.GetLevelProfile(1).IsActive);
+        Do("click Exit", "click Levels");
+        Assert.True(Interactable("Level 1"));
+        Do("click Level 1");
+        Assert.Equal("Active", Text("Level 1 Text"));
+        Assert.True(Profile().LevelProfileController.GetLevelProfile(0).IsActive);
+        Do("click Level 2");
 
         Do("click Exit", "click Play");
         Assert.Equal("Gameplay 2", Scene);
@@ -98,7 +104,9 @@ public class MenuSceneTests : GameTest
         Assert.Equal("Equip", Text("Equip Cup Text"));
         Assert.False(Profile().HatsProfile.GetHat(HatIdentifier.Cup).IsEquipped);
 
-        Do("click Next");
+        // Asking for the hat already in view glides nowhere and leaves the shop free to move on.
+        One<HatShopController>().MoveTo(HatIdentifier.Cup);
+        Do("wait 0.1", "click Next");
         AssertShown(false, "Next", "Prev");
         Do("wait 3");
         AssertShown(true, "Next", "Prev");

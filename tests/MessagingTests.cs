@@ -58,6 +58,11 @@ public class MessagingTests : GameTest
         Assert.Equal(new[] { "A<e2", "Root<e2" }, Take());
         leaf.Up("e3", ByName("B"), true);
         Assert.Empty(Take());
+        // Unfiltered, it climbs to the root, which has no parent to pass it to.
+        leaf.Up<EventFilter>("e4", null, true);
+        Assert.Equal(new[] { "A<e4", "Root<e4" }, Take());
+        root.Up<EventFilter>("e5");
+        Assert.Empty(Take());
     }
 
     [Fact]

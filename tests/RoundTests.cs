@@ -72,7 +72,12 @@ public class RoundTests : GameTest
         switch (hazard)
         {
             case "fall":
-                Do("stick 1 1", "wait 2.5");
+                // Up on the stick walks where the camera looks, along +x +z, and the cat faces that way.
+                Do("stick 0 1", "wait 0.3");
+                Assert.Equal(Cat.position.x, Cat.position.z, 3);
+                Assert.InRange(Cat.position.x, 1, 2);
+                Assert.Equal(45, Cat.eulerAngles.y, 1);
+                Do("wait 2.5");
                 break;
             case "rocket":
                 // Into the lane of the lower row's launcher A9 (x = 0.9), which fires along +z.
