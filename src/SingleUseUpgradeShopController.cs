@@ -92,17 +92,19 @@ public class SingleUseUpgradeShopController : ShellGameObject
     {
         if (evt is OnRewardVideoFinishedEvent<Ads>)
         {
-            // Only a purchase that Buy accepts is saved and shown as a success.
-            bool bought = currentSingleUseUpgradeProcessed.Buy(UnlockUpgradeFlag.Ads, playerProfile, 1);
-            if (bought)
+            // As with gems, only a purchase that Buy accepts is saved and shown as a success.
+            if (currentSingleUseUpgradeProcessed.Buy(UnlockUpgradeFlag.Ads, playerProfile, 1))
+            {
+                currentSingeUseItemView.UpdateUI();
                 playerProfile.SaveProfile(_SaveController);
-            currentSingeUseItemView.UpdateUI();
+                ShowSuccessDialogueModal();
+            }
+            else
+            {
+                ShowFailDialogueModal();
+            }
             currentSingleUseUpgradeProcessed = null;
             currentSingeUseItemView = null;
-            if (bought)
-                ShowSuccessDialogueModal();
-            else
-                ShowFailDialogueModal();
         }
         else if (evt is OnRewardVideoSkippedEvent<Ads>)
         {
