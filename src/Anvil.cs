@@ -103,8 +103,8 @@ public class Anvil : ShellGameObject
         }
 
         // A rocket hit despawns the anvil at once, whatever branch ran above.
-        var type1 = other.gameObject.GetComponent<Rocket>();
-        if (type1) {
+        var rocket = other.gameObject.GetComponent<Rocket>();
+        if (rocket) {
             anvilTimeout();
         }
     }

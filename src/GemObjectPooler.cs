@@ -15,9 +15,9 @@ public class GemObjectPooler : ObjectPooler
             var go = GameObject.Instantiate(Prefab) as GameObject;
             AddObjectToPool(go);
 
-            Gem f = go.GetComponent<Gem>();
-            f._GemObjectPooler = this;
-            f.SetShellGameObjectParent(_GameplayController);
+            Gem gem = go.GetComponent<Gem>();
+            gem._GemObjectPooler = this;
+            gem.SetShellGameObjectParent(_GameplayController);
 
         }
     }

@@ -164,9 +164,9 @@ public class HatShopController : ShellController
             hatProfile.HatList[i].IsEquipped = false;
         }
 
-        HatItemProfile dd = hatProfile.GetHat(itemView.HatItem.HatId);
+        HatItemProfile hatItemProfile = hatProfile.GetHat(itemView.HatItem.HatId);
 
-        dd.IsEquipped = equipVal;
+        hatItemProfile.IsEquipped = equipVal;
 
         itemView.UpdateUI();
 

@@ -8,11 +8,11 @@ public class RocketDeleter : ShellGameObject
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        Rocket rr = other.gameObject.GetComponent<Rocket>();
+        Rocket rocket = other.gameObject.GetComponent<Rocket>();
 
-        if (rr)
+        if (rocket)
         {
-            rr.forceDestroyRocket();
+            rocket.forceDestroyRocket();
         }
     }
 }

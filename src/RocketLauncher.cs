@@ -17,19 +17,19 @@ public class RocketLauncher : ShellGameObject
     {
         // The pool refills itself when empty, so each call yields a rocket.
         GameObject go = _RocketObjectPooler.RequestObject(true);
-        Rocket rr = go.GetComponent<Rocket>();
+        Rocket rocket = go.GetComponent<Rocket>();
 
-        rr.gameObject.transform.forward = transform.forward;
+        rocket.gameObject.transform.forward = transform.forward;
 
-        rr.gameObject.transform.position = transform.position;
+        rocket.gameObject.transform.position = transform.position;
 
         if(Level == 1)
         {
-            rr.SetColor(Color.yellow);
+            rocket.SetColor(Color.yellow);
         }
         else
         {
-            rr.SetColor(Color.red);
+            rocket.SetColor(Color.red);
         }
     }
 

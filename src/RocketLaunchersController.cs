@@ -84,11 +84,11 @@ public class RocketLaunchersController : ShellGameObject
     {
         int randomDivision = UnityEngine.Random.Range(0, RocketDivisionList.Count);
 
-        RocketControllerDivision dd = RocketDivisionList[randomDivision];
+        RocketControllerDivision division = RocketDivisionList[randomDivision];
 
         // Fires directly rather than through FireIndividual, so the index is not clamped; it is
         // already in range.
-        dd.RocketLauncherList[UnityEngine.Random.Range(0, dd.RocketLauncherList.Count)].LaunchRocket();
+        division.RocketLauncherList[UnityEngine.Random.Range(0, division.RocketLauncherList.Count)].LaunchRocket();
     }
     #region side doors logic
 

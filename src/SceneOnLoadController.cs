@@ -7,8 +7,8 @@ public class SceneOnLoadController : ShellGameObject
     protected void Awake()
     {
 
-        Scene g = SceneManager.GetActiveScene();
-        broadcastEventToChannel<OnSceneLoadedEvent<SceneOnLoadController>, ShellGameObject>(new OnSceneLoadedEvent<SceneOnLoadController>(this, g));
+        Scene activeScene = SceneManager.GetActiveScene();
+        broadcastEventToChannel<OnSceneLoadedEvent<SceneOnLoadController>, ShellGameObject>(new OnSceneLoadedEvent<SceneOnLoadController>(this, activeScene));
 
     }
 }

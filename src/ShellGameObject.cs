@@ -51,10 +51,10 @@ public class ShellGameObject : MonoBehaviour
     protected bool removeDuplicateSingletonsOfType()
     {
         //If singleton already started, destroy the duplicate! singleton! :)
-        var appletonExists = singletonOfTypeExistsCheck(this.GetType());
+        var singletonExists = singletonOfTypeExistsCheck(this.GetType());
         // Another instance counts as a duplicate only after it has started as a singleton.
         // Instances that have not started yet are ignored.
-        if (this.IsSingleton && appletonExists)
+        if (this.IsSingleton && singletonExists)
         {
             // If this is the only ShellGameObject on its GameObject, the whole object is
             // destroyed. Otherwise only this component goes, and its siblings survive.
@@ -73,7 +73,7 @@ public class ShellGameObject : MonoBehaviour
             return true;
         }
         //If singleton does not exist and is not already started, create it as a singleton
-        else if (this.IsSingleton && !appletonExists && !this.IsSingletonAlreadyStarted)
+        else if (this.IsSingleton && !singletonExists && !this.IsSingletonAlreadyStarted)
         {
             Debug.LogWarning($"Singleton [{ShellName}]  from {gameObject.name} is now a singleton. Make sure there's no duplicate TYPE of a singleton existing in the game world or else it will be deleted according by heirarchy.");
             // Keeps the whole GameObject that holds this component alive across scene loads.
