@@ -47,7 +47,7 @@ public class CatchGameplayController : GameplayController
         SetFoodMissLeft( AllowedFoodMiss);
         SetFoodMissLeftUI(AllowedFoodMiss, "X");
         setHighScoreUI(playerProfile.LevelProfileController.GetLevelProfile(this.LevelId).GetHighScore());
-        SetGemGemUICount(playerProfile.GetGemCount());
+        SetGemUICount(playerProfile.GetGemCount());
         SetFoodCollectedText(0);
         _BirdDifficultyProgression.StartBehaviour();
     }
@@ -156,13 +156,13 @@ public class CatchGameplayController : GameplayController
         // game.
         this.sendMessageToChildren<OnGemClearAllEvent<GameplayController>, EventFilter>(new OnGemClearAllEvent<GameplayController>(this));
 
-        ExtraLife exLifeData = pc.GetSingleUserUpgrade<ExtraLife>();
+        ExtraLife exLifeData = pc.GetSingleUseUpgrade<ExtraLife>();
         // Other hazards may use an extra life only once per run; a miss uses one only after the
         // last allowed miss is gone, and the used-once flag does not apply to it.
         if (exLifeData.GetQuantity() > 0 && !isExtraLifeUsed && reason != GameOverReason.FoodFell || 
            (GetFoodMissLeft() <= 0 && exLifeData.GetQuantity() > 0 && reason == GameOverReason.FoodFell))
         {
-            ExtraLife ex = pc.GetSingleUserUpgrade<ExtraLife>();
+            ExtraLife ex = pc.GetSingleUseUpgrade<ExtraLife>();
             isExtraLifeUsed = true;
             ex.SetQuantity(ex.GetQuantity() - 1);
             PowerUpPanelUI.ActivatePowerUp(SingleUseUpgradeEnum.ExtraLife, false);

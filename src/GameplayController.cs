@@ -84,19 +84,19 @@ public class GameplayController : ShellGameObject {
 	protected virtual void applySingleUseUpgrade( ) {
 		PlayerUpgradeController pc = playerProfile.UpgradeController;
 
-		NotGettingFat notFat = pc.GetSingleUserUpgrade<NotGettingFat>( );
+		NotGettingFat notFat = pc.GetSingleUseUpgrade<NotGettingFat>( );
 		if ( notFat.GetQuantity( ) > 0 ) {
 			notGetFatActivated = true;
 			PowerUpPanelUI.ActivatePowerUp( SingleUseUpgradeEnum.DontGetFat, true );
 			notFat.SetQuantity( notFat.GetQuantity( ) - 1 );
 		}
 
-		PoopResistance pop = pc.GetSingleUserUpgrade<PoopResistance>( );
+		PoopResistance pop = pc.GetSingleUseUpgrade<PoopResistance>( );
 		if ( pop.GetQuantity( ) > 0 ) {
 			isResistantToPoop = true;
 			PowerUpPanelUI.ActivatePowerUp( SingleUseUpgradeEnum.PoopResistance, true );
 		}
-		ExtraLife ex = pc.GetSingleUserUpgrade<ExtraLife>( );
+		ExtraLife ex = pc.GetSingleUseUpgrade<ExtraLife>( );
 		if ( ex.GetQuantity( ) > 0 ) {
 			PowerUpPanelUI.ActivatePowerUp( SingleUseUpgradeEnum.ExtraLife, true );
 		}
@@ -149,7 +149,7 @@ public class GameplayController : ShellGameObject {
 	}
 	protected void OnGemCollectedEvent( OnGemCollectedEvent<Gem> evt ) {
 		playerProfile.SetGemCount( playerProfile.GetGemCount( ) + 1 );
-		SetGemGemUICount( playerProfile.GetGemCount( ) );
+		SetGemUICount( playerProfile.GetGemCount( ) );
 		CatEatSoundEffect.Play( true );
 	}
 	protected void OnPlayerMountRocketEvent( ) {
@@ -176,7 +176,7 @@ public class GameplayController : ShellGameObject {
 		yield return new WaitForSeconds( 1.5f );
 		sp.blockControlsFlag = false;
 
-		PoopResistance poopRes = playerProfile.UpgradeController.GetSingleUserUpgrade<PoopResistance>();
+		PoopResistance poopRes = playerProfile.UpgradeController.GetSingleUseUpgrade<PoopResistance>();
 		poopRes.SetQuantity( poopRes.GetQuantity() - 1 );
 		PowerUpPanelUI.ActivatePowerUp( SingleUseUpgradeEnum.PoopResistance, false );
 		isResistantToPoop = false;
@@ -185,13 +185,13 @@ public class GameplayController : ShellGameObject {
 	public void OnGameplayOverEvent( ) {
 		Player.PlaceToSpawnPoint( true );
 	}
-	public void SetGemGemUICount( int c ) {
+	public void SetGemUICount( int c ) {
 		GemCountUI.text = c.ToString( );
 	}
 	public virtual void GameStart( ) {
 		_FoodSpawnerController.SpawnRandomlyFood( );
 		setHighScoreUI( playerProfile.LevelProfileController.GetLevelProfile( LevelId ).GetHighScore( ) );
-		SetGemGemUICount( playerProfile.GetGemCount( ) );
+		SetGemUICount( playerProfile.GetGemCount( ) );
 		currentEquippedHat = playerProfile.HatsProfile.GetEquippedHat( );
 
 		if ( currentEquippedHat != null ) {
@@ -318,8 +318,8 @@ public class GameplayController : ShellGameObject {
 		sendMessageToChildren<OnGemClearAllEvent<GameplayController>, EventFilter>( new OnGemClearAllEvent<GameplayController>(this));
 
 		// The extra life works once per round even with several in stock.
-		if ( pc.GetSingleUserUpgrade<ExtraLife>( ).GetQuantity( ) > 0 && !isExtraLifeUsed ) {
-			ExtraLife ex = pc.GetSingleUserUpgrade<ExtraLife>( );
+		if ( pc.GetSingleUseUpgrade<ExtraLife>( ).GetQuantity( ) > 0 && !isExtraLifeUsed ) {
+			ExtraLife ex = pc.GetSingleUseUpgrade<ExtraLife>( );
 			Player.PlaceToSpawnPoint( true );
 			isExtraLifeUsed = true;
 			ex.SetQuantity( ex.GetQuantity( ) - 1 );

@@ -8,20 +8,20 @@ public class LevelStoreController : ShellController
 {
     public SaveController _SaveController;
 
-    public PlayerProfile _PlayerController;
+    public PlayerProfile _PlayerProfile;
 
     public List<LevelStoreItemView> ItemViewList;
     // Use this for initialization
     void Start ()
     {
         // The profile must be loaded before child views start, because each item view reads
-        // _PlayerController in ManualStart.
-        _PlayerController = _SaveController.Load<PlayerProfile>(ProfileType.PlayerProfile);
+        // _PlayerProfile in ManualStart.
+        _PlayerProfile = _SaveController.Load<PlayerProfile>(ProfileType.PlayerProfile);
         ControllerChildDependenciesOnReady.Invoke();
     }
     public void ActivateLevelButtonClick(int levelId)
     {
-        PlayerLevelProfileController lc = _PlayerController.LevelProfileController;
+        PlayerLevelProfileController lc = _PlayerProfile.LevelProfileController;
         PlayerLevelProfile profile = lc.GetLevelProfile(levelId);
 
         // Reselecting the level that is already active does nothing and does not write a save.
@@ -42,11 +42,11 @@ public class LevelStoreController : ShellController
         // "Inactive".
         for(int index = 0; index < ItemViewList.Count; index++)
         {
-            ItemViewList[index].SetToSetActiveTextLabel();
+            ItemViewList[index].SetActiveTextLabel();
         }
 
         profile.IsActive = true;
-        _PlayerController.SaveProfile(_SaveController);
+        _PlayerProfile.SaveProfile(_SaveController);
     }
 
     public void OnExitStore()

@@ -13,7 +13,7 @@ public class LevelStoreItemView : ShellGameObject
 
     public override void ManualStart()
     {
-        PlayerLevelProfileController plpc = StoreController._PlayerController.LevelProfileController;
+        PlayerLevelProfileController plpc = StoreController._PlayerProfile.LevelProfileController;
 
         PlayerLevelProfile profile = plpc.GetLevelProfile(LevelId);
 
@@ -32,12 +32,12 @@ public class LevelStoreItemView : ShellGameObject
             }
         }
 
-        SetToSetActiveTextLabel();
+        SetActiveTextLabel();
     }
 
-    public void SetToSetActiveTextLabel()
+    public void SetActiveTextLabel()
     {
-        PlayerLevelProfileController lc = StoreController._PlayerController.LevelProfileController;
+        PlayerLevelProfileController lc = StoreController._PlayerProfile.LevelProfileController;
         PlayerLevelProfile profile = lc.GetLevelProfile(LevelId);
 
         if (profile.IsActive)

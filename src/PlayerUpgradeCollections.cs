@@ -29,7 +29,7 @@ public class PlayerUpgradeController
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <returns></returns>
-    public T GetSingleUserUpgrade<T>() where T : PlayerUpgrade
+    public T GetSingleUseUpgrade<T>() where T : PlayerUpgrade
     {
         for(int index = 0; index < SingleUseUpgradeList.Count; index++)
         {

@@ -74,7 +74,7 @@ public class CatchModeTests : GameTest
     [Fact]
     public void AnExtraLifeRestoresTwoMissesAfterTheLast()
     {
-        Play(pf => pf.UpgradeController.GetSingleUserUpgrade<ExtraLife>().SetQuantity(1));
+        Play(pf => pf.UpgradeController.GetSingleUseUpgrade<ExtraLife>().SetQuantity(1));
         Assert.Equal(Color.white, ExtraLifeIcon());
         for (int i = 0; i < 3; i++)
             Throw(false);
@@ -85,14 +85,14 @@ public class CatchModeTests : GameTest
         Assert.Equal("X", Text("Misses Left"));
         Throw(false);
         Assert.Equal("Gameover", Scene);
-        Assert.Equal(0, Profile().UpgradeController.GetSingleUserUpgrade<ExtraLife>().GetQuantity());
+        Assert.Equal(0, Profile().UpgradeController.GetSingleUseUpgrade<ExtraLife>().GetQuantity());
         NoExceptions();
     }
 
     [Fact]
     public void AFallUsesOneExtraLifeARoundAndTheNextFallEndsIt()
     {
-        Play(pf => pf.UpgradeController.GetSingleUserUpgrade<ExtraLife>().SetQuantity(2));
+        Play(pf => pf.UpgradeController.GetSingleUseUpgrade<ExtraLife>().SetQuantity(2));
         WalkTo(6, 0);
         Do("wait 1.5");
         Assert.Equal("Gameplay Cat Pong", Scene);
@@ -102,7 +102,7 @@ public class CatchModeTests : GameTest
         Do("wait 1.5");
         Assert.Equal("Gameover", Scene);
         Assert.Equal("You fell off the tower.", Text("Game Over Reason"));
-        Assert.Equal(1, Profile().UpgradeController.GetSingleUserUpgrade<ExtraLife>().GetQuantity());
+        Assert.Equal(1, Profile().UpgradeController.GetSingleUseUpgrade<ExtraLife>().GetQuantity());
         NoExceptions();
     }
 }

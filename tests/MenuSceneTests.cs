@@ -139,7 +139,7 @@ public class MenuSceneTests : GameTest
         Edit(pf =>
         {
             pf.SetGemCount(20);
-            pf.UpgradeController.GetSingleUserUpgrade<ExtraLife>().SetQuantity(9);
+            pf.UpgradeController.GetSingleUseUpgrade<ExtraLife>().SetQuantity(9);
         });
         Do("click Upgrade Shop");
         Assert.Equal("20 Gems", Text("Gem Count"));
@@ -159,8 +159,8 @@ public class MenuSceneTests : GameTest
 
         var saved = Profile().UpgradeController;
         Assert.Equal(5, Profile().GetGemCount());
-        Assert.Equal(10, saved.GetSingleUserUpgrade<ExtraLife>().GetQuantity());
-        Assert.Equal(0, saved.GetSingleUserUpgrade<PoopResistance>().GetQuantity());
+        Assert.Equal(10, saved.GetSingleUseUpgrade<ExtraLife>().GetQuantity());
+        Assert.Equal(0, saved.GetSingleUseUpgrade<PoopResistance>().GetQuantity());
         Do("click OK", "click Exit");
         Assert.Equal("Main Menu", Scene);
         NoExceptions();

@@ -36,8 +36,8 @@ public class PowerUpTests : GameTest
         Start();
         Edit(pf =>
         {
-            pf.UpgradeController.GetSingleUserUpgrade<NotGettingFat>().SetQuantity(2);
-            pf.UpgradeController.GetSingleUserUpgrade<ExtraLife>().SetQuantity(2);
+            pf.UpgradeController.GetSingleUseUpgrade<NotGettingFat>().SetQuantity(2);
+            pf.UpgradeController.GetSingleUseUpgrade<ExtraLife>().SetQuantity(2);
         });
         Do("click Play");
         Assert.Equal(Color.white, Icon("Dont Get Fat"));
@@ -62,8 +62,8 @@ public class PowerUpTests : GameTest
         Assert.Equal("Gameover", Scene);
         Assert.Equal("You fell off the tower.", Text("Game Over Reason"));
         var saved = Profile().UpgradeController;
-        Assert.Equal(1, saved.GetSingleUserUpgrade<NotGettingFat>().GetQuantity());
-        Assert.Equal(1, saved.GetSingleUserUpgrade<ExtraLife>().GetQuantity());
+        Assert.Equal(1, saved.GetSingleUseUpgrade<NotGettingFat>().GetQuantity());
+        Assert.Equal(1, saved.GetSingleUseUpgrade<ExtraLife>().GetQuantity());
         NoExceptions();
     }
 
@@ -71,7 +71,7 @@ public class PowerUpTests : GameTest
     public void PoopResistanceFreezesTheCatOnceThenTheNextPoopEndsTheRound()
     {
         Start();
-        Edit(pf => pf.UpgradeController.GetSingleUserUpgrade<PoopResistance>().SetQuantity(1));
+        Edit(pf => pf.UpgradeController.GetSingleUseUpgrade<PoopResistance>().SetQuantity(1));
         Do("click Play");
         Assert.Equal(Color.white, Icon("Poop Resistance"));
         var bird = All<Bird>().First(b => b._BirdPoopObjectPooler != null);
@@ -88,7 +88,7 @@ public class PowerUpTests : GameTest
         bird.DropPoop();
         Until(() => Scene == "Gameover", 2);
         Assert.Equal("You stepped on poop.", Text("Game Over Reason"));
-        Assert.Equal(0, Profile().UpgradeController.GetSingleUserUpgrade<PoopResistance>().GetQuantity());
+        Assert.Equal(0, Profile().UpgradeController.GetSingleUseUpgrade<PoopResistance>().GetQuantity());
         NoExceptions();
     }
 

@@ -63,7 +63,7 @@ public class RuleTests : GameTest
         pf.HatsProfile.GetHat(HatIdentifier.Ramen).SetQuantity(2);
         pf.HatsProfile.GetHat(HatIdentifier.Ramen).IsEquipped = true;
         pf.LevelProfileController.GetLevelProfile(1).SetHighScore(40);
-        pf.UpgradeController.GetSingleUserUpgrade<ExtraLife>().SetQuantity(3);
+        pf.UpgradeController.GetSingleUseUpgrade<ExtraLife>().SetQuantity(3);
         pf.SaveProfile(ctrl);
         // A profile on disk is left alone by the next scene's SaveController.
         new GameObject("Save 2").AddComponent<SaveController>();
@@ -75,7 +75,7 @@ public class RuleTests : GameTest
         Assert.Equal(HatIdentifier.Ramen, back.HatsProfile.GetEquippedHat().HatId);
         Assert.Equal(S(40), back.LevelProfileController.GetLevelProfile(1).HighScore);
         Assert.Equal(S(-1), back.LevelProfileController.LevelList[2].LevelId);
-        Assert.Equal(S(3), back.UpgradeController.GetSingleUserUpgrade<ExtraLife>().Quantity);
+        Assert.Equal(S(3), back.UpgradeController.GetSingleUseUpgrade<ExtraLife>().Quantity);
 
         Wired<SaveController>("Save 3", s => s.ResetSaveProfilesOnStart = true);
         Assert.Equal(8, ctrl.Load<PlayerProfile>(ProfileType.PlayerProfile).GetGemCount());
@@ -102,9 +102,9 @@ public class RuleTests : GameTest
     {
         var pf = new PlayerProfile();
         var uc = pf.UpgradeController;
-        var poop = uc.GetSingleUserUpgrade<PoopResistance>();
-        var fat = uc.GetSingleUserUpgrade<NotGettingFat>();
-        var life = uc.GetSingleUserUpgrade<ExtraLife>();
+        var poop = uc.GetSingleUseUpgrade<PoopResistance>();
+        var fat = uc.GetSingleUseUpgrade<NotGettingFat>();
+        var life = uc.GetSingleUseUpgrade<ExtraLife>();
 
         // HighScore (3) shares the Gem and Ads bits, so both are buyable.
         Assert.True(life.IsBuyable(UnlockUpgradeFlag.Gem) && life.IsBuyable(UnlockUpgradeFlag.Ads));
