@@ -12,7 +12,7 @@ public class AnvilObjectPooler : ObjectPooler
     {
         for (int index = 0; index < count; index++)
         {
-            var anvil = GameObject.Instantiate(Prefab) as GameObject;
+            var anvil = GameObject.Instantiate(Prefab);
             // The object is pooled before it is wired, so OnPoolEvent runs before these references
             // are set.
             AddObjectToPool(anvil);

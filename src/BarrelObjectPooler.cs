@@ -11,7 +11,7 @@ public class BarrelObjectPooler : ObjectPooler
     {
         for (int index = 0; index < count; index++)
         {
-            var go = GameObject.Instantiate(Prefab) as GameObject;
+            var go = GameObject.Instantiate(Prefab);
             AddObjectToPool(go);
 
             Barrel b = go.GetComponent<Barrel>();

@@ -15,7 +15,7 @@ public class BirdObjectPooler : ObjectPooler
     {
         for (int index = 0; index < count; index++)
         {
-            var go = GameObject.Instantiate(Prefab) as GameObject;
+            var go = GameObject.Instantiate(Prefab);
             AddObjectToPool(go);
 
             Bird b = go.GetComponent<Bird>();

@@ -10,7 +10,7 @@ public class BirdPoopObjectPooler : ObjectPooler
     {
         for (int index = 0; index < count; index++)
         {
-            var go = GameObject.Instantiate(Prefab) as GameObject;
+            var go = GameObject.Instantiate(Prefab);
             AddObjectToPool(go);
 
             BirdPoop p = go.GetComponent<BirdPoop>();

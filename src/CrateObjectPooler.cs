@@ -11,7 +11,7 @@ public class CrateObjectPooler : ObjectPooler
     {
         for (int index = 0; index < count; index++)
         {
-            var go = GameObject.Instantiate(Prefab) as GameObject;
+            var go = GameObject.Instantiate(Prefab);
             AddObjectToPool(go);
 
             Crate c = go.GetComponent<Crate>();

@@ -23,8 +23,8 @@ public class FoodObjectPooler : ObjectPooler
         {
             for(int foodIndex = 0; foodIndex < FoodList.Count; foodIndex++)
             {
-                var go = FoodList[foodIndex].gameObject as GameObject;
-                var clone = GameObject.Instantiate(go) as GameObject;
+                var go = FoodList[foodIndex].gameObject;
+                var clone = GameObject.Instantiate(go);
 
                 AddObjectToPool(clone);
 

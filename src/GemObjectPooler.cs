@@ -12,7 +12,7 @@ public class GemObjectPooler : ObjectPooler
     {
         for (int index = 0; index < count; index++)
         {
-            var go = GameObject.Instantiate(Prefab) as GameObject;
+            var go = GameObject.Instantiate(Prefab);
             AddObjectToPool(go);
 
             Gem gem = go.GetComponent<Gem>();

@@ -10,7 +10,7 @@ public class MissleExplosionObjectPooler : ObjectPooler
     {
         for (int index = 0; index < count; index++)
         {
-            var go = GameObject.Instantiate(Prefab) as GameObject;
+            var go = GameObject.Instantiate(Prefab);
             AddObjectToPool(go);
 
             ShellParticle sp = go.GetComponent<ShellParticle>();

@@ -9,7 +9,7 @@ public class OnCollectFoodParticleObjectPooler : ObjectPooler
     {
         for (int index = 0; index < count; index++)
         {
-            var go = GameObject.Instantiate(Prefab) as GameObject;
+            var go = GameObject.Instantiate(Prefab);
             AddObjectToPool(go);
             ShellParticle sp = go.GetComponent<ShellParticle>();
             sp._ObjectPooler = this;

@@ -9,7 +9,7 @@ public class ThrowIndicatorObjectPooler : ObjectPooler
     {
         for (int index = 0; index < count; index++)
         {
-            var go = GameObject.Instantiate(Prefab) as GameObject;
+            var go = GameObject.Instantiate(Prefab);
             AddObjectToPool(go);
 
             ThrowIndicatorController t = go.GetComponent<ThrowIndicatorController>();
