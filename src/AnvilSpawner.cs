@@ -50,7 +50,7 @@ public class AnvilSpawner : ShellGameObject
         // Only layer 12 is hit by the probe ray, and it reaches at most 25 units straight down.
         int layer = (1 << 12);
 
-        if (Physics.Raycast(this.transform.position, Vector3.down * 1, out hit, 25, layer))
+        if (Physics.Raycast(this.transform.position, Vector3.down, out hit, 25, layer))
         {
             // Landing markers stop appearing once more than 65 food have been eaten, so late
             // hazards come unannounced.

@@ -71,10 +71,6 @@ public class Bird : ShellGameObject
             return;
         }
 
-        // This value is calculated but nothing reads it; the delay comes from the random range
-        // below.
-        float speed = (bounds.AdjacentBoundary.transform.position - bounds.transform.position).magnitude / Speed;
-
         // The float overload of Range gives a delay anywhere from 1 to 5 seconds.
         float random = UnityEngine.Random.Range(1f, 5f);
 

@@ -235,7 +235,7 @@ public class GameplayController : ShellGameObject {
 		do {
 			timer += Time.deltaTime;
 
-			SetTimerText( EatTimeLimit - timer, EatTimeLimit );;
+			SetTimerText( EatTimeLimit - timer, EatTimeLimit );
 			yield return null;
 
 			// Warns once when 4 s or less remain, e.g. at 11 s into a 15 s limit.

@@ -136,7 +136,7 @@ public class Modal : ShellGameObject {
             var modalRt = GetComponent<RectTransform>();
             childModalRt.offsetMax = modalRt.offsetMax;
             childModalRt.offsetMin = modalRt.offsetMin;
-            childModalRt.localScale = new Vector3(1, 1, 1);
+            childModalRt.localScale = Vector3.one;
 
             childModal.ParentModal = this;
 

@@ -62,8 +62,7 @@ public class RocketTrailParticle : ShellGameObject
         }
         _ParticleSystem.Play();
 
-        int targetScaleSize = 1;
-        transform.localScale = new Vector3(targetScaleSize, targetScaleSize, targetScaleSize);
+        transform.localScale = Vector3.one;
         this.transform.SetParent(null);
         // Invoke looks the method up by its name string, so renaming poolTimeout breaks this call
         // without any compile error.

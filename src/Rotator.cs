@@ -17,8 +17,6 @@ public class Rotator : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 a = transform.localEulerAngles;
-
         if (AxisRotation == RotationDirection.yAxis) {
             // Degrees per frame, so the speed depends on frame rate; Direction does not change the
             // sign.

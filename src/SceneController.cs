@@ -66,7 +66,6 @@ public class SceneController : ShellGameObject {
 
     protected override void listenToParentEvent<T>(T evt) {
         if (evt is OnChangeSceneRequest<ShellGameObject>) {
-            var targetEvent = evt as OnChangeSceneRequest<ShellGameObject>;
             receiveSceneChangeRequest(evt as OnChangeSceneRequest<ShellGameObject>);
         }
     }

@@ -28,8 +28,7 @@ public class ShopModal : Modal {
     }
 
     PlayerProfile getUserProfile() {
-        var profile = _SaveController.Load<PlayerProfile>(ProfileType.PlayerProfile);
-        return profile;
+        return _SaveController.Load<PlayerProfile>(ProfileType.PlayerProfile);
     }
 
     public void OnBuyPlayPoints() {
@@ -50,7 +49,6 @@ public class ShopModal : Modal {
     }
 
     void addPlayPoints() {
-        int rewardValue = 15;
         PlayerProfile profile = _SaveController.Load<PlayerProfile>(ProfileType.PlayerProfile);
         if (profile == null) {
             Debug.LogError("Player profile not found!");
