@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: the object registry, the component lifecycle,
 // coroutines and Invoke, destruction and scene loading. The host registers a builder for each
-// scene name and runs frames; see DESIGN.md, "The engine stand-in".
+// scene name and runs frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;

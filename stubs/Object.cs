@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: objects, game objects and components, with Unity's null.
-// Only what the game's scripts and the host call; see DESIGN.md, "The engine stand-in".
+// Only what the game's scripts and the host call.
 using System;
 using System.Collections.Generic;
 using System.Linq;
